@@ -53,10 +53,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                     case "1":
                     case "4":
                     case "5":
-                        // Asynchronous Processing is required for SqlClient's Begin/End
-                        // asynchronous command calls on this connection.
                         fConnStr = "Data Source=" + CDS_FieldName.CDS_ServerName + ";Initial Catalog=" + CDS_FieldName.CDS_MainPath +
-                            ";Persist Security Info=True;User ID=" + CDS_FieldName.CDS_UserName + ";Password=" + CDS_FieldName.CDS_Password + ";Asynchronous Processing=true";
+                            ";Persist Security Info=True;User ID=" + CDS_FieldName.CDS_UserName + ";Password=" + CDS_FieldName.CDS_Password;
 
                         SqlDbCon = new SqlConnection();
                         SqlDbCon.ConnectionString = fConnStr;
@@ -289,7 +287,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 
 			try
 			{
-				if(OpenTable(TableName, mSQL, ref CDSDataset ))
+				if(OpenTable(TableName, mSQL, ref ds ))
 				{
 					if(ds.Tables.Contains(TableName))
 					{

@@ -684,7 +684,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				" WHERE left(H.status,2) = '20' and H.Msg_Type = '961' "+
 				" AND H.DUTY_AMT > 0 AND JOBTRD.SMK_TYPE = 'K1' AND JOBTRD.CATEGORY = '2' "+
 				" AND (H.UPLOAD IS NULL OR H.UPLOAD = 0)";
-			if(!this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord))
+			if(this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord))
 				MergeDataset();
 
 			Query = "Select 'K2' as DECL_TYPE, SMKSea.BK_REF1 as MFT_NO, SMKSea.BK_REF2 as MFT_NO1, " +
@@ -697,7 +697,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				" AND H.DUTY_AMT > 0 AND JOBTRD.SMK_TYPE = 'K2' AND JOBTRD.CATEGORY = '2' "+
 				" AND (H.UPLOAD IS NULL OR H.UPLOAD = 0)";
 
-			if(!this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord))
+			if(this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord))
 				MergeDataset();
 
 			Query = "Select 'K9' as DECL_TYPE, SMKSea.Ocean_BL as MFT_NO, SMKSea.HOUSE_BL as MFT_NO1, "+
@@ -710,7 +710,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				" AND H.DUTY_AMT > 0 AND JOBTRD.SMK_TYPE = 'K9' AND JOBTRD.CATEGORY = '2' "+
 				" AND (H.UPLOAD IS NULL OR H.UPLOAD = 0)";
 			
-			if(!this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord))
+			if(this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord))
 				MergeDataset();
 
 			return true;
@@ -841,20 +841,18 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 		}
 		private bool Load_K2Record()
 		{
-			// .F. is the xBase literal for false. The DBF driver accepts it, as it does the plain
-			// false used in the K1 and K9 queries.
 			string Query = "Select DISTINCT 'K2' as DECL_TYPE, ' ' as MFT_NO, ' ' as MFT_NO1, ' ' as NAME, ' ' as L_TRADER, " +
 				" H.*, RestrxK2.RES_CODE AS STATUS_CODE " +
 				"from RESHDRK2 H " +
 				" left outer Join RestrxK2 on RestrxK2.Job_no = H.JOB_NO " +
-				" WHERE RestrxK2.res_code = '20' and H.Msg_Type = '961' and H.DUTY_AMT > 0 AND H.PAYMENT =.F. ";
+				" WHERE RestrxK2.res_code = '20' and H.Msg_Type = '961' and H.DUTY_AMT > 0 AND H.PAYMENT =false ";
 
 			this.CDS_Access.OpenTable(this.CDS_K2DutyTable, Query, ref this.CDSDataset);
 
 			Query = "Select 'K2' as DECL_TYPE, C2TRADER.NAME, " +
 				" H.* from RESHDRK2 H " +
 				" left outer Join c2trader on c2trader.Job_no = H.JOB_NO " +
-				" WHERE c2trader.type = '2' and H.Msg_Type = '961' and H.DUTY_AMT > 0 AND H.PAYMENT = .F. ";
+				" WHERE c2trader.type = '2' and H.Msg_Type = '961' and H.DUTY_AMT > 0 AND H.PAYMENT = false ";
 
 			this.CDS_Access.OpenTable("K2Name", Query, ref this.CDSDataset);
 					
@@ -862,7 +860,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			// columns onto MFT_NO and MFT_NO1.
 			Query = "Select 'K2' as DECL_TYPE, H.JOB_NO, C2DTLS.BLNO, C2DTLS.BLNO1, C2DTLS.LOCAL_T from RESHDRK2 H " +
 				" left outer Join C2DTLS on C2DTLS.Job_no = H.JOB_NO " +
-				" WHERE H.Msg_Type = '961' and H.DUTY_AMT > 0 AND H.PAYMENT = .F. ";
+				" WHERE H.Msg_Type = '961' and H.DUTY_AMT > 0 AND H.PAYMENT = false ";
 
 			this.CDS_Access.OpenTable("K2DTLS", Query, ref this.CDSDataset);
 
