@@ -30,6 +30,8 @@ namespace UploadDuty.Tests
 
 		public Sample(string Eft)
 		{
+			foreach (Form Left in Application.OpenForms.Cast<Form>().ToList())
+				Left.Dispose();
 			Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "uploadduty-" + Guid.NewGuid().ToString("N"))).FullName;
 			foreach (string k in new[] { "1", "2", "9" })
 			{
