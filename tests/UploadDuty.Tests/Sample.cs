@@ -26,6 +26,7 @@ namespace UploadDuty.Tests
 	{
 		private static string Top = FindTop(AppDomain.CurrentDomain.BaseDirectory);
 		private static TdsServer Server;
+		public static readonly string[] Merged = { "DECL_TYPE", "JOB_NO", "NAME", "L_TRADER", "MFT_NO", "MFT_NO1" };
 		public List<string> Messages = new List<string>();
 
 		public Sample(string Eft)

@@ -16,8 +16,6 @@ namespace UploadDuty.Tests
 	/// </summary>
 	public class SqlServerStoreTests
 	{
-		private static readonly string[] Merged = { "DECL_TYPE", "JOB_NO", "NAME", "L_TRADER", "MFT_NO", "MFT_NO1" };
-
 		[Fact]
 		public void CdsStore_ListsAndSavesEveryRow()
 		{
@@ -28,7 +26,7 @@ namespace UploadDuty.Tests
 				"K1 C1002 NUTMEG SUPPLY LT32 MAWB-C1002 HAWB-C1002",
 				"K1 C1003 OAK RETAIL LT33 MAWB-C1003 HAWB-C1003",
 				"K2 C2001 PLUM EXPORTS LT41 BOOK-C2001 BOOK2-C2001",
-				"K9 C9001 QUARTZ TRANSIT LT51" }, Sample.Listed(Screen, Merged));
+				"K9 C9001 QUARTZ TRANSIT LT51" }, Sample.Listed(Screen, Sample.Merged));
 
 			Sample.Find<CheckEdit>(Screen, "TxtSelect_Payment").Checked = true;
 			Run.Answer(() => Sample.Find<SimpleButton>(Screen, "btnSave").PerformClick());
@@ -56,7 +54,7 @@ namespace UploadDuty.Tests
 				"K1 S1001 RIVER GOODS LT61 OBL-S1001 HBL-S1001",
 				"K1 S1003 STONE WARE LT63 OBL-S1003 HBL-S1003",
 				"K2 S2001 TIDE EXPORT LT71 OBL-S2001 HBL-S2001",
-				"K9 S9001 UNION TRANSIT LT81 OBL-S9001 HBL-S9001" }, Sample.Listed(Screen, Merged));
+				"K9 S9001 UNION TRANSIT LT81 OBL-S9001 HBL-S9001" }, Sample.Listed(Screen, Sample.Merged));
 
 			Sample.Tick(Screen, "S2001");
 			Run.Answer(() => Sample.Find<SimpleButton>(Screen, "btnSave").PerformClick());

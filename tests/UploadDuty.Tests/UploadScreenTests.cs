@@ -15,8 +15,6 @@ namespace UploadDuty.Tests
 	/// </summary>
 	public class UploadScreenTests
 	{
-		private static readonly string[] Merged = { "DECL_TYPE", "JOB_NO", "NAME", "L_TRADER", "MFT_NO", "MFT_NO1" };
-
 		[Fact]
 		public void Open_FailsWithAMessage_WithoutPayItemOrEftDatabase()
 		{
@@ -41,7 +39,7 @@ namespace UploadDuty.Tests
 				"K1 A1002 BETA IMPORTS LT02 OBL-A1002 HBL-A1002",
 				"K1 A1003 GAMMA FOODS LT03",
 				"K2 A2001 DELTA EXPORTS LT21 BK1-A2001 BK2-A2001",
-				"K9 A9001 EPSILON LOGISTICS LT91 OBL-A9001 HBL-A9001" }, Sample.Listed(Screen, Merged));
+				"K9 A9001 EPSILON LOGISTICS LT91 OBL-A9001 HBL-A9001" }, Sample.Listed(Screen, Sample.Merged));
 			Assert.Equal(5, Sample.Find<GridControl>(Screen, "gridCDSRecordListing").Rows.Count);
 			Assert.Empty(Run.Messages);
 		}
@@ -56,7 +54,7 @@ namespace UploadDuty.Tests
 				"K1 D1002 PINE MOTORS LT12 MBL-D1002 HBL-D1002",
 				"K1 D1003 QUINCE FOODS LT13 MBL-D1003 HBL-D1003",
 				"K2 D2001 SPRUCE EXPORTS LT22 BL-D2001 BL1-D2001",
-				"K9 D9001 TEAK TRANSIT LT92" }, Sample.Listed(Screen, Merged));
+				"K9 D9001 TEAK TRANSIT LT92" }, Sample.Listed(Screen, Sample.Merged));
 			Assert.Empty(Run.Messages);
 		}
 
