@@ -90,7 +90,7 @@ namespace SqlServerStandIn
 					Send(Stream, Reply.ToArray());
 				}
 			}
-			catch (IOException) { }
+			catch (Exception) { }
 			finally
 			{
 				if (Db != null)
