@@ -29,8 +29,17 @@ namespace UploadDuty.Tests
 		public static readonly string[] Merged = { "DECL_TYPE", "JOB_NO", "NAME", "L_TRADER", "MFT_NO", "MFT_NO1" };
 		public List<string> Messages = new List<string>();
 
+		private static Sample Current;
+
+		static Sample()
+		{
+			// An exception that an event handler lets out is kept as a message, not shown in Mono's dialog.
+			Application.ThreadException += (Sender, e) => Current.Messages.Add("Exception|" + e.Exception);
+		}
+
 		public Sample(string Eft)
 		{
+			Current = this;
 			foreach (Form Left in Application.OpenForms.Cast<Form>().ToList())
 				Left.Dispose();
 			Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "uploadduty-" + Guid.NewGuid().ToString("N"))).FullName;
