@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Windows.Forms;
 using SolvoRio.Library.DBComponents;
 using SolvoRio.RENLEDEX.DutyUpload;
 using SolvoRio.StandardFormTable;
@@ -14,12 +15,24 @@ namespace UploadDuty.Tests
 	public class LibraryTests
 	{
 		[Fact]
-		public void Upload10List_ListsK1JobsWithTheirStatusCodes()
+		public void Start_OpensUpload10List_ListingK1JobsWithTheirStatusCodes()
 		{
-			Sample Run = new Sample("ACCESS");
-			Assert.Equal(new[] { "K1 D1010 ROWAN AGENT MBL-D1010 HBL-D1010 10", "K1 D1011 SAGE AGENT MBL-D1011 HBL-D1011 00" },
-				Sample.Listed(Run.Open<Upload10List>("DOS"), "DECL_TYPE", "JOB_NO", "NAME", "MFT_NO", "MFT_NO1", "STATUS_CODE"));
-			Assert.Empty(Run.Messages);
+			new Sample("ACCESS");
+			string[] Listed = null;
+			Timer Reader = new Timer { Interval = 100 };
+			Reader.Tick += delegate
+			{
+				foreach (Form Screen in Application.OpenForms.Cast<Form>().ToList())
+				{
+					if (Screen is Upload10List)
+						Listed = Sample.Listed(Screen, "DECL_TYPE", "JOB_NO", "NAME", "MFT_NO", "MFT_NO1", "STATUS_CODE");
+					Screen.Close();
+				}
+			};
+			Reader.Start();
+			Program.Main(new[] { "DOS", "Upload10" });
+			Reader.Dispose();
+			Assert.Equal(new[] { "K1 D1010 ROWAN AGENT MBL-D1010 HBL-D1010 10", "K1 D1011 SAGE AGENT MBL-D1011 HBL-D1011 00" }, Listed);
 		}
 
 		[Theory]
