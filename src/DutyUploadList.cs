@@ -1230,14 +1230,14 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 		}
 
 		/// <summary>
-		/// Sets every row in the table, including rows hidden by the grid's auto filter row. Rows
-		/// hidden that way are then saved too.
+		/// Sets every row still listed (rows removed by a Save are left out), including rows hidden
+		/// by the grid's auto filter row. Rows hidden that way are then saved too.
 		/// </summary>
 		private void SelectAllPayment(bool lTrue)
 		{
 			if(this.CDSDataset.Tables[CDS_DBTableName].Rows.Count>0)
 			{
-				foreach (System.Data.DataRow dr in this.CDSDataset.Tables[CDS_DBTableName].Rows)
+				foreach (System.Data.DataRow dr in this.CDSDataset.Tables[CDS_DBTableName].Select())
 				{
 					dr["SELECT"] = lTrue;
 				}

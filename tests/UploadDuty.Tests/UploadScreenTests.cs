@@ -59,14 +59,18 @@ namespace UploadDuty.Tests
 		}
 
 		[Fact]
-		public void SelectAllDuty_TicksAndClearsEveryRow()
+		public void SelectAllDuty_TicksAndClearsEveryRowStillListedAfterASave()
 		{
-			Form Screen = new Sample("ACCESS").Open<DutyUploadList>("ACC");
+			Sample Run = new Sample("ACCESS");
+			Form Screen = Run.Open<DutyUploadList>("ACC");
+			Sample.Tick(Screen, "A1001");
+			Run.Answer(() => Sample.Find<SimpleButton>(Screen, "btnSave").PerformClick());
 			CheckEdit SelectAll = Sample.Find<CheckEdit>(Screen, "TxtSelect_Payment");
 			SelectAll.Checked = true;
-			Assert.All(Sample.Grid(Screen).Select(), r => Assert.Equal(true, r["SELECT"]));
+			Assert.Equal(4, Sample.Grid(Screen).Select().Count(r => r["SELECT"].Equals(true)));
 			SelectAll.Checked = false;
 			Assert.All(Sample.Grid(Screen).Select(), r => Assert.Equal(false, r["SELECT"]));
+			Assert.Empty(Run.Messages);
 		}
 
 		[Fact]
