@@ -156,6 +156,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
         public bool UpdateResponse(string DeclType, ref DataSet ds)
         {
             bool bResult = false;
+            // Only a transaction begun by this call is rolled back.
+            OleDbTrans = null;
 
             try
             {
@@ -200,10 +202,10 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                     case "5":
                         break;
                     case "2":
-                        OleDbTrans.Rollback();
+                        if (OleDbTrans != null) OleDbTrans.Rollback();
                         break;
                     case "3":
-                        OleDbTrans.Rollback();
+                        if (OleDbTrans != null) OleDbTrans.Rollback();
                         break;
                 }
                 bResult = false;

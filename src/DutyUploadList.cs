@@ -126,6 +126,10 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				{
 					components.Dispose();
 				}
+				// The EFT and store connections opened for this screen close with it.
+				if(EFTDBConnect.MSSQLConnection.State == ConnectionState.Open) EFTDBConnect.MSSQLConnection.Close();
+				if(EFTDBConnect.AccessConnection.State == ConnectionState.Open) EFTDBConnect.AccessConnection.Close();
+				CDS_Access.CloseDBFConnection();
 			}
 			base.Dispose( disposing );
 		}
@@ -338,7 +342,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			// AA_TIME
 			// 
 			this.AA_TIME.Caption = "Time";
-			this.AA_TIME.DisplayFormat.FormatString = "hh:mm";
+			this.AA_TIME.DisplayFormat.FormatString = "HH:mm";
 			this.AA_TIME.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
 			this.AA_TIME.FieldName = "AA_TIME";
 			this.AA_TIME.Name = "AA_TIME";
@@ -469,6 +473,11 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 					break;
 			}
 
+			// An empty table is created when no query filled it (type 1, or a store that could not
+			// be opened), so the grid lists nothing.
+			if(!this.CDSDataset.Tables.Contains(this.CDS_DBTableName))
+				this.CDSDataset.Tables.Add(this.CDS_DBTableName);
+
 			// The grid's Select column binds to the field "SELECT". The source queries do not
 			// return that column, so it is added here as a bool. New rows hold DBNull, which the
 			// check editor shows as unchecked.
@@ -518,8 +527,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			System.Data.DataRow[] dr = this.CDSDataset.Tables[this.CDS_DBTableName].Select("SELECT = 'True'");
 
 			// Each row is saved, marked uploaded in the source database, and then deleted from the
-			// grid. If a save fails, the method returns at once. Rows already handled stay saved
-			// and removed, and the rest stay listed.
+			// grid. If a save or the mark fails, the method returns at once. Rows already handled
+			// stay saved and removed, and the rest stay listed.
 			for(int i=0; i< dr.Length; i++)
 			{				
 				drs = dr[i];
@@ -541,7 +550,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				}
 					
 
-				this.UpdateResponseTable(drs["JOB_NO"].ToString(), drs["DECL_TYPE"].ToString());
+				if(!this.UpdateResponseTable(drs["JOB_NO"].ToString(), drs["DECL_TYPE"].ToString()))
+					return;
 					
 				// Deleting the row removes it from the grid. The source row is flagged as well, so
 				// it is also excluded from the next load.
@@ -1081,6 +1091,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			bool bSuccess = false;
 			string TableName = "";
 			string ColumnName ="";
+			string TypeFilter = "";
 			string CommandString = "";
 
 			switch(this.Appl_Type) 
@@ -1115,9 +1126,27 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				case "SMKC":
 
 					// SMKC keeps all declaration types in one RESPONSE table, so DeclType does not
-					// choose the table here.
+					// choose the table here, only the row by its DECL_TYPE.
 					TableName = "RESPONSE";
 					ColumnName = "UPLOAD";										
+					switch(DeclType)
+					{
+						case "K1" :
+						{
+							TypeFilter = " AND DECL_TYPE = 'CD1'";
+							break;
+						}
+						case "K2" :
+						{
+							TypeFilter = " AND DECL_TYPE = 'CD2'";
+							break;
+						}
+						case "K9" :
+						{
+							TypeFilter = " AND DECL_TYPE = 'CD9'";
+							break;
+						}
+					}
 					break;
 				
 
@@ -1126,11 +1155,11 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			}
 
 			// The column is set to '1'. The load queries list only rows where this column is null
-			// or false, so a flagged declaration is not listed again. The update matches on JOB_NO
-			// alone.
+			// or false, so a flagged declaration is not listed again. The update matches on JOB_NO,
+			// and on SMKC on the declaration type too.
 			CommandString = "UPDATE "+ TableName + 
 							" SET "+ ColumnName + " = '1'" + 
-							" WHERE JOB_NO = '" + EscapeQuote(JobNo) + "'";
+							" WHERE JOB_NO = '" + EscapeQuote(JobNo) + "'" + TypeFilter;
 
 			bSuccess = this.CDS_Access.ExecuteNonQuery(CommandString);
 

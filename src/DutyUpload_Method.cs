@@ -17,7 +17,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 		/// Builds the pending-duty query for the active store. CDWIN keeps one table per type,
 		/// CESMK keeps one shared RESPONSE table, and CDDOS uses the RESHDRK header tables. sFilter
 		/// is appended raw after the WHERE clause, so it must begin with " AND ...". In CDDOS
-		/// queries it lands after ORDER BY.
+		/// queries it comes before ORDER BY.
 		/// </summary>
 		public bool GetSMKRecords(string sDSTable, string sFilter, ref DataSet ds, string sDeclType)
 		{
@@ -93,7 +93,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                                 + "R.AA_REGNO, R.AA_DATE, R.AA_TIME, R.DUTY_AMT, R.UPLOAD, Substring(R.STATUS,1,2) as STATUS, J.O_TRADER, J.L_TRADER "
                                 + "FROM RESPONSE R "
                                 + " INNER JOIN JOBFILE J ON J.JOB_NO=R.JOB_NO "
-                                + " WHERE (R.REGISTED <> 0) AND (R.BRANCH = '" + Branch + "') AND (R.STATUS LIKE '%20%') AND (R.UPLOAD = 0) AND (R.DUTY_AMT > 0) AND (R.DECL_TYPE IN ('CD1','CD2','CD9')) AND (J.SMK_TYPE = '" + sDeclType.Substring(2) + "' OR J.SMK_TYPE IS NULL) "
+                                + " WHERE (R.REGISTED <> 0) AND (R.BRANCH = '" + Branch + "') AND (R.STATUS LIKE '%20%') AND (R.UPLOAD = 0) AND (R.DUTY_AMT > 0) AND (R.DECL_TYPE IN ('CD1','CD2','CD9')) AND (J.SMK_TYPE = Substring(R.DECL_TYPE,3,1) OR J.SMK_TYPE IS NULL) "
                                 + sFilter;						
                         }
                         else
@@ -123,7 +123,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                                      + "INNER JOIN (SELECT JOB_NO, OVERSEA_T, LOCAL_T FROM C1DTLS) C ON R.JOB_NO=C.JOB_NO "
                                      + " WHERE R.REGISTED <> 0 AND (R.PAYMENT = 0 or R.PAYMENT is null) "
                                      + "AND R.JOB_NO IN (SELECT JOBNO FROM RESPSTT WHERE RES_CODE LIKE '%20%') "
-                                     + "ORDER BY AA_DATE DESC " + sFilter;
+                                     + sFilter + " ORDER BY AA_DATE DESC ";
                                 break;
                             case ("CD2"):
                                 strSQL = "SELECT R.JOB_NO, 'K2' AS DECL_TYPE, "
@@ -132,7 +132,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                                      + "INNER JOIN (SELECT JOB_NO, OVERSEA_T, LOCAL_T FROM C2DTLS) C ON R.JOB_NO=C.JOB_NO "
                                      + " WHERE R.REGISTED <> 0 AND (R.PAYMENT = 0 or R.PAYMENT is null) "
                                      + "and R.JOB_NO IN (SELECT JOB_NO FROM RESTRXK2 WHERE RES_CODE LIKE '%20%') "
-                                     + "ORDER BY AA_DATE DESC " + sFilter;
+                                     + sFilter + " ORDER BY AA_DATE DESC ";
                                 break;
                             case ("CD9"):
                                 strSQL = "SELECT R.JOB_NO, 'K9' AS DECL_TYPE, "
@@ -140,7 +140,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                                     + "FROM RESHDRK9 R "
                                      + "INNER JOIN (SELECT JOB_NO, OVERSEA_T, LOCAL_T FROM C9DTLS) C ON R.JOB_NO=C.JOB_NO "
                                      + " WHERE R.REGISTED <> 0 AND (R.PAYMENT = 0 or R.PAYMENT is null) AND R.JOB_NO IN (SELECT JOB_NO FROM RK9TRX WHERE RES_CODE LIKE '%20%') "
-                                     + "ORDER BY AA_DATE DESC " + sFilter;
+                                     + sFilter + " ORDER BY AA_DATE DESC ";
                                 break;
                         }
 						break;

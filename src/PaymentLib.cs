@@ -356,7 +356,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@F_AGENT", SqlDbType.NVarChar, 6, "F_AGENT"));
 			cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@PAY_TYPE", SqlDbType.NVarChar, 10, "PAY_TYPE"));
 			cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@BRANCH", SqlDbType.NVarChar, 3, "BRANCH"));
-			cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@OriginalJOB_NO", SqlDbType.NVarChar, 10, "JOB_NO"));
+			cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@OriginalJOB_NO", SqlDbType.NVarChar, 12, "JOB_NO"));
 			cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@OriginalTYPE", SqlDbType.NVarChar, 2, "TYPE"));
 		}
 		private void SetPayItemParameter(ref System.Data.OleDb.OleDbCommand cmd)
@@ -387,7 +387,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@F_AGENT", OleDbType.Char, 6, "F_AGENT"));
 			cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@PAY_TYPE", OleDbType.Char, 10, "PAY_TYPE"));
 			cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@BRANCH", OleDbType.Char, 3, "BRANCH"));
-			cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@OriginalJOB_NO", OleDbType.Char, 10, "JOB_NO"));
+			cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@OriginalJOB_NO", OleDbType.Char, 12, "JOB_NO"));
 			cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@OriginalTYPE", OleDbType.Char, 2, "TYPE"));
 		}
 	}

@@ -90,6 +90,10 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				{
 					components.Dispose();
 				}
+				// The EFT and store connections opened for this screen close with it.
+				if(EFTDBConnect.MSSQLConnection.State == ConnectionState.Open) EFTDBConnect.MSSQLConnection.Close();
+				if(EFTDBConnect.AccessConnection.State == ConnectionState.Open) EFTDBConnect.AccessConnection.Close();
+				CDS_Access.CloseDBFConnection();
 			}
 			base.Dispose( disposing );
 		}
@@ -277,7 +281,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			// AA_TIME
 			// 
 			this.AA_TIME.Caption = "Time";
-			this.AA_TIME.DisplayFormat.FormatString = "hh:mm";
+			this.AA_TIME.DisplayFormat.FormatString = "HH:mm";
 			this.AA_TIME.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
 			this.AA_TIME.FieldName = "AA_TIME";
 			this.AA_TIME.Name = "AA_TIME";

@@ -38,9 +38,9 @@ namespace UploadDuty.Tests
 		[Theory]
 		[InlineData("ACCESS")]
 		[InlineData("MSSQL")]
-		public void SavePayment_ThenGetPaymentRecords_ReturnsIt(string Eft)
+		public void SavePayment_ThenGetPaymentRecords_ReturnsIt_ThenUpdatesAndDeletesIt(string Eft)
 		{
-			new Sample(Eft);
+			Sample Run = new Sample(Eft);
 			DBMethods Db = new DBMethods();
 			Assert.True(Db.OpenDBConnection("SystemDB"));
 			PaymentLib Lib = new PaymentLib();
@@ -61,6 +61,54 @@ namespace UploadDuty.Tests
 			DataRow Row = Stored.Tables["PAYMENT"].Rows.Cast<DataRow>().Single();
 			Assert.Equal(new object[] { new DateTime(2026, 12, 10), 1570.25, "HSBC", new DateTime(2026, 12, 11, 9, 30, 0), "CUSTOMS", "D", true, DBNull.Value },
 				new[] { "DATE", "AMOUNT", "BANK", "ACT_DATE", "RECEIVER", "REC_TYPE", "SENDING", "STATUS" }.Select(c => c == "AMOUNT" ? Convert.ToDouble(Row[c]) : Row[c]));
+
+			Payment.Amount = 99.5;
+			bool bResult = false;
+			Run.Answer(() => bResult = Lib.SavePayment("PAYMENT", false, ref ds, Db));
+			Assert.True(bResult);
+			Assert.True(Lib.GetPaymentRecords("PAYMENT", " WHERE EFT_NO = 'E000001'", ref Stored, Db));
+			Assert.Equal("99.5 HSBC CUSTOMS", string.Join(" ", new[] { "AMOUNT", "BANK", "RECEIVER" }.Select(c => Convert.ToString(Stored.Tables["PAYMENT"].Rows[0][c]))));
+
+			ds.Tables["PAYMENT"].Rows[0].Delete();
+			Run.Answer(() => bResult = Lib.UpdatePaymentDB("PAYMENT", ref ds, Db));
+			Assert.True(bResult);
+			Assert.True(Lib.GetPaymentRecords("PAYMENT", "", ref Stored, Db));
+			Assert.Empty(Stored.Tables["PAYMENT"].Rows);
+			Assert.Empty(Run.Messages);
+		}
+
+		[Theory]
+		[InlineData("ACCESS")]
+		[InlineData("MSSQL")]
+		public void SavePayItem_UpdatesAndDeletesAnItemWithATwelveCharacterJobNo(string Eft)
+		{
+			Sample Run = new Sample(Eft);
+			DBMethods Db = new DBMethods();
+			Assert.True(Db.OpenDBConnection("SystemDB"));
+			PaymentLib Lib = new PaymentLib();
+			DataSet ds = new DataSet();
+			Assert.True(Lib.GetPayItemRecords("PAYITEM", "", ref ds, Db));
+			PayItem.Job_No = "JOB-00000012";
+			PayItem.Decl_Type = "K1";
+			PayItem.Consignee = "LT01";
+			PayItem.Cons_Name = "ALPHA TRADING";
+			PayItem.Amount = 10;
+			PayItem.Reg_No = "R-12";
+			PayItem.Reg_Date = new DateTime(2026, 12, 1);
+			PayItem.Branch = "HQ";
+			Assert.True(Lib.SavePayItem("PAYITEM", true, ref ds, Db));
+
+			PayItem.Cons_Name = "ALPHA TRADING LTD";
+			bool bResult = false;
+			Run.Answer(() => bResult = Lib.SavePayItem("PAYITEM", false, ref ds, Db));
+			Assert.True(bResult);
+			Assert.Equal("K1 LT01 ALPHA TRADING LTD R-12 HQ", string.Join(" ", Sample.Query("data/EFT.db", "SELECT TYPE, CONSIGNEE, CONS_NAME, REG_NO, BRANCH FROM PAYITEM WHERE JOB_NO = 'JOB-00000012'").Rows[0].ItemArray));
+
+			ds.Tables["PAYITEM"].Select("JOB_NO = 'JOB-00000012'")[0].Delete();
+			Run.Answer(() => bResult = Lib.UpdatePayItemDB("PAYITEM", ref ds, Db));
+			Assert.True(bResult);
+			Assert.Equal(4L, Sample.Query("data/EFT.db", "SELECT COUNT(*) FROM PAYITEM").Rows[0][0]);
+			Assert.Empty(Run.Messages);
 		}
 
 		[Fact]

@@ -49,11 +49,15 @@ namespace UploadDuty.Tests
 		public void SmkcStore_ListsAndSavesTheTickedRow()
 		{
 			Sample Run = new Sample("MSSQL");
+			// S2001 has a K9 declaration too, which stays listed when its K2 declaration is saved.
+			Sample.Exec("data/SMKC.db", "INSERT INTO JOBTRD VALUES ('HQ', 'S2001', '9', 'K9', 'TIDE EXPORT'); " +
+				"INSERT INTO RESPONSE VALUES ('HQ', 'S2001', 'CD9', '20', '961', 33, 0, 'R-S2001-9', '2026-12-04 00:00:00', '13:55')");
 			Form Screen = Run.Open<DutyUploadList>("SMKC");
 			Assert.Equal(new[] {
 				"K1 S1001 RIVER GOODS LT61 OBL-S1001 HBL-S1001",
 				"K1 S1003 STONE WARE LT63 OBL-S1003 HBL-S1003",
 				"K2 S2001 TIDE EXPORT LT71 OBL-S2001 HBL-S2001",
+				"K9 S2001 TIDE EXPORT LT71 OBL-S2001 HBL-S2001",
 				"K9 S9001 UNION TRANSIT LT81 OBL-S9001 HBL-S9001" }, Sample.Listed(Screen, Sample.Merged));
 
 			Sample.Tick(Screen, "S2001");
@@ -62,7 +66,7 @@ namespace UploadDuty.Tests
 			Assert.Empty(Run.Messages);
 			Assert.Equal("K2 TIDE EXPORT 275.4", string.Join(" ", Sample.Query("data/EFT.db", "SELECT TYPE, CONS_NAME, AMOUNT FROM PAYITEM WHERE JOB_NO = 'S2001'").Rows[0].ItemArray));
 			Assert.Equal("S1904 S2001", string.Join(" ", Sample.Query("data/SMKC.db", "SELECT JOB_NO FROM RESPONSE WHERE UPLOAD = 1 ORDER BY JOB_NO").Select().Select(r => r[0])));
-			Assert.Equal(new[] { "K1 S1001", "K1 S1003", "K9 S9001" }, Sample.Listed(Run.Open<DutyUploadList>("SMKC"), "DECL_TYPE", "JOB_NO"));
+			Assert.Equal(new[] { "K1 S1001", "K1 S1003", "K9 S2001", "K9 S9001" }, Sample.Listed(Run.Open<DutyUploadList>("SMKC"), "DECL_TYPE", "JOB_NO"));
 		}
 
 		[Fact]

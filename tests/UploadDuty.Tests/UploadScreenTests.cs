@@ -40,8 +40,23 @@ namespace UploadDuty.Tests
 				"K1 A1003 GAMMA FOODS LT03",
 				"K2 A2001 DELTA EXPORTS LT21 BK1-A2001 BK2-A2001",
 				"K9 A9001 EPSILON LOGISTICS LT91 OBL-A9001 HBL-A9001" }, Sample.Listed(Screen, Sample.Merged));
-			Assert.Equal(5, Sample.Find<GridControl>(Screen, "gridCDSRecordListing").Rows.Count);
+			GridControl Grid = Sample.Find<GridControl>(Screen, "gridCDSRecordListing");
+			Assert.Equal(5, Grid.Rows.Count);
+			Assert.Equal("14:45", Grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["JOB_NO"].Value.Equals("A2001")).Cells["AA_TIME"].FormattedValue);
 			Assert.Empty(Run.Messages);
+		}
+
+		[Fact]
+		public void Open_ListsNothingOfAStoreWithoutQueriesOrThatCannotBeOpened()
+		{
+			Sample Run = new Sample("ACCESS");
+			Sample.Exec("data/EFT.db", "INSERT INTO OtherPara VALUES ('CDW', 'CDW', '1', '127.0.0.1,14330', 'CDS', 'sa', '', '', '')");
+			Assert.Empty(Sample.Listed(Run.Open<DutyUploadList>("CDW"), "JOB_NO"));
+			Assert.Empty(Run.Messages);
+
+			System.IO.File.Delete("data/ACCESS.db");
+			Assert.Empty(Sample.Listed(Run.Open<DutyUploadList>("ACC"), "JOB_NO"));
+			Assert.StartsWith("Open DBF Table|", Run.Messages.Single());
 		}
 
 		[Fact]
@@ -97,6 +112,19 @@ namespace UploadDuty.Tests
 			Assert.Equal("OLD UPLOAD", Stored[1]["CONS_NAME"]);
 
 			Assert.Equal(new[] { "K1 A1002", "K2 A2001", "K9 A9001" }, Sample.Listed(Run.Open<DutyUploadList>("ACC"), "DECL_TYPE", "JOB_NO"));
+		}
+
+		[Fact]
+		public void Save_KeepsTheRowListed_WhenItsStoreCannotFlagIt()
+		{
+			Sample Run = new Sample("ACCESS");
+			Sample.Exec("data/ACCESS.db", "CREATE TRIGGER Locked BEFORE UPDATE ON ResponseK1 BEGIN SELECT RAISE(FAIL, 'ResponseK1 is locked'); END");
+			Form Screen = Run.Open<DutyUploadList>("ACC");
+			Sample.Tick(Screen, "A1001");
+			Run.Answer(() => Sample.Find<SimpleButton>(Screen, "btnSave").PerformClick());
+
+			Assert.Contains("ResponseK1 is locked", Run.Messages.Single());
+			Assert.Contains("K1 A1001", Sample.Listed(Screen, "DECL_TYPE", "JOB_NO"));
 		}
 
 		[Fact]
