@@ -71,7 +71,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				{
 					System.Data.DataRow[] drArray = ds.Tables[sDStable].Select("EFT_NO='" + Payment.EFT_No + "'");
 					if (drArray.Length > 0)
-						DataRow = (DataRow)drArray[0];
+						DataRow = drArray[0];
 				}
 				DataRow["DATE"] = Payment.Date;
 				DataRow["AMOUNT"] = Payment.Amount;
@@ -82,11 +82,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				DataRow["SENDING"] = Payment.Sending;
 				if (lNew == true)
 					ds.Tables[sDStable].Rows.Add(DataRow);
-				bool sSave = UpdatePaymentDB(sDStable, ref ds, DBConnect);
-				if (!sSave)
-					lSaved = false;
-				else
-					lSaved = true;
+				lSaved = UpdatePaymentDB(sDStable, ref ds, DBConnect);
 			}
 
 			catch(Exception errMsg)
@@ -119,7 +115,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				{
 					System.Data.DataRow[] drArray = ds.Tables[sDStable].Select("JOB_NO='" + PayItem.Job_No + "' AND TYPE = '" + PayItem.Decl_Type + "'");
 					if (drArray.Length > 0)
-						DataRow = (DataRow)drArray[0];
+						DataRow = drArray[0];
 				}
 
 				DataRow["CONSIGNEE"] = PayItem.Consignee;
@@ -130,11 +126,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				DataRow["BRANCH"] = PayItem.Branch;
 				if (lNew == true)
 					ds.Tables[sDStable].Rows.Add(DataRow);
-				bool sSave = UpdatePayItemDB(sDStable, ref ds, DBConnect);
-				if (!sSave)
-					lSaved = false;
-				else
-					lSaved = true;
+				lSaved = UpdatePayItemDB(sDStable, ref ds, DBConnect);
 			}
 
 			catch(Exception errMsg)
