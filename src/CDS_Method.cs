@@ -296,11 +296,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 						// Only the first matching row is used when several names exist.
 						DataRow [] dr = ds.Tables[TableName].Select();
 						if( dr.Length > 0 ) 
-						{
-							DataRow DeclarRow;
-							DeclarRow = dr[0];
-							ConsigneeName = DeclarRow["NAME"].ToString();
-						}
+							ConsigneeName = dr[0]["NAME"].ToString();
 					}
 				}   
 			}
