@@ -574,11 +574,10 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 
 			string Query = "";
 
-			// The result of OpenDBF_Connection is negated here, and again for each OpenTable
-			// below. The SMKC and CDS queries, and each merge, run only when the call returns
-			// false.
-			bSuccess = !this.CDS_Access.OpenDBF_Connection(CDS_FieldName);
-			if(!bSuccess)
+			// The SMKC and CDS queries run only when the connection opens, and each merge only
+			// when its query succeeds.
+			bSuccess = this.CDS_Access.OpenDBF_Connection(CDS_FieldName);
+			if(bSuccess)
 			{
 				switch(this.Appl_Type) 
 				{
@@ -595,8 +594,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 						// All three queries load into the same table name in dsRecord. Each result
 						// is merged into CDSDataset straight away, before the next query replaces
 						// it.
-						bSuccess = !this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
-						if(!bSuccess)
+						bSuccess = this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
+						if(bSuccess)
 							this.MergeSMKRecord(this.dsRecord.Tables[this.CDS_DBTableName]);
 						
 						
@@ -607,8 +606,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 							"WHERE (T.TYPE = '1') AND (LEFT(RH.SMK_STATUS, 2) = '20') AND (RH.MSG_TYPE = '961') AND (RH.DUTY_AMT > 0) AND "+
 							"(RH.PAYMENT IS NULL OR RH.PAYMENT = 'false')";
 
-						bSuccess = !this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
-						if(!bSuccess)
+						bSuccess = this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
+						if(bSuccess)
 							this.MergeSMKRecord(this.dsRecord.Tables[this.CDS_DBTableName]);
 						
 
@@ -619,8 +618,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 							"WHERE (T.TYPE = '1') AND (LEFT(RH.SMK_STATUS, 2) = '20') AND (RH.MSG_TYPE = '961') AND (RH.DUTY_AMT > 0) AND "+
 							"(RH.PAYMENT IS NULL OR RH.PAYMENT = 'false')";
 
-						bSuccess = !this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
-						if(!bSuccess)
+						bSuccess = this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
+						if(bSuccess)
 							this.MergeSMKRecord(this.dsRecord.Tables[this.CDS_DBTableName]);
 
 
@@ -633,8 +632,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 							"WHERE (T.CATEGORY = '1') AND (T.SMK_TYPE = 'K1') AND (LEFT(RH.STATUS, 2) = '20') AND (RH.MSG_TYPE = '961') AND (RH.DUTY_AMT > 0) AND "+
 							"(RH.UPLOAD IS NULL OR RH.UPLOAD = 'false') AND (RH.DECL_TYPE = 'CD1')";
 						
-						bSuccess = !this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
-						if(!bSuccess)
+						bSuccess = this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
+						if(bSuccess)
 							this.MergeSMKRecord(this.dsRecord.Tables[this.CDS_DBTableName]);
 						
 						
@@ -645,8 +644,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 							"WHERE (T.CATEGORY = '2') AND (T.SMK_TYPE = 'K2') AND (LEFT(RH.STATUS, 2) = '20') AND (RH.MSG_TYPE = '961') AND (RH.DUTY_AMT > 0) AND "+
 							"(RH.UPLOAD IS NULL OR RH.UPLOAD = 'false') AND (RH.DECL_TYPE = 'CD2')";
 
-						bSuccess = !this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
-						if(!bSuccess)
+						bSuccess = this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
+						if(bSuccess)
 							this.MergeSMKRecord(this.dsRecord.Tables[this.CDS_DBTableName]);
 						
 
@@ -657,8 +656,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 							"WHERE (T.CATEGORY = '9') AND (T.SMK_TYPE = 'K9') AND (LEFT(RH.STATUS, 2) = '20') AND (RH.MSG_TYPE = '961') AND (RH.DUTY_AMT > 0) AND "+
 							"(RH.UPLOAD IS NULL OR RH.UPLOAD = 'false') AND (RH.DECL_TYPE = 'CD9')";
 
-						bSuccess = !this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
-						if(!bSuccess)
+						bSuccess = this.CDS_Access.OpenTable(this.CDS_DBTableName, Query, ref this.dsRecord);
+						if(bSuccess)
 							this.MergeSMKRecord(this.dsRecord.Tables[this.CDS_DBTableName]);
 						
 
@@ -674,7 +673,6 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 
 		private void LoadCDSRecordTable_Access()
 		{
-			bool bSuccess = false;
 			if(this.CDS_Access.OpenDBF_Connection(this.CDS_FieldName))
 			{
 				this.LoadAccess_DutyRecord();
@@ -904,11 +902,9 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 		}
 		private void FormK1DutyRecord()
 		{
-			DataRow drs;
 			foreach (DataRow dr in this.CDSDataset.Tables[this.CDS_K1DutyTable].Rows)
 			{
-				drs = dr;
-				this.MergeK1RowValue(drs);
+				this.MergeK1RowValue(dr);
 			}
 		}
 		/// <summary>
@@ -927,30 +923,28 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			// For example, O'K1 becomes O''K1.
 			condition = " Job_no ='"+EscapeQuote(Job_No)+"'";
 
-			System.Data.DataRow[] senddr;
-			System.Data.DataRow[] sendCons;
-			senddr = this.CDSDataset.Tables["K1DTLS"].Select(condition);
-			sendCons = this.CDSDataset.Tables["K1Name"].Select(condition);
+			System.Data.DataRow[] drDetails;
+			System.Data.DataRow[] drNames;
+			drDetails = this.CDSDataset.Tables["K1DTLS"].Select(condition);
+			drNames = this.CDSDataset.Tables["K1Name"].Select(condition);
 			
-			if(senddr.Length > 0)
+			if(drDetails.Length > 0)
 			{				
-				drs["MFT_NO"] = senddr[0]["mft_NO"];
-				drs["MFT_NO1"] = senddr[0]["MFT_no1"];
-				drs["L_TRADER"] = senddr[0]["LOCAL_T"];
+				drs["MFT_NO"] = drDetails[0]["mft_NO"];
+				drs["MFT_NO1"] = drDetails[0]["MFT_no1"];
+				drs["L_TRADER"] = drDetails[0]["LOCAL_T"];
 			}
-			if(sendCons.Length > 0)
+			if(drNames.Length > 0)
 			{
-				drs["NAME"] = sendCons[0]["NAME"];
+				drs["NAME"] = drNames[0]["NAME"];
 			}
 				
 		}
 		private void FormK2DutyRecord()
 		{
-			DataRow drs;
 			foreach (DataRow dr in this.CDSDataset.Tables[this.CDS_K2DutyTable].Rows)
 			{
-				drs = dr;
-				this.MergeK2RowValue(drs);
+				this.MergeK2RowValue(dr);
 			}
 		}
 		private void MergeK2RowValue(System.Data.DataRow drs)
@@ -962,30 +956,28 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 
 			condition = " Job_no ='"+EscapeQuote(Job_No)+"'";
 
-			System.Data.DataRow[] senddr;
-			System.Data.DataRow[] sendCons;
-			senddr = this.CDSDataset.Tables["K2DTLS"].Select(condition);
-			sendCons = this.CDSDataset.Tables["K2Name"].Select(condition);
+			System.Data.DataRow[] drDetails;
+			System.Data.DataRow[] drNames;
+			drDetails = this.CDSDataset.Tables["K2DTLS"].Select(condition);
+			drNames = this.CDSDataset.Tables["K2Name"].Select(condition);
 			
-			if(senddr.Length > 0)
+			if(drDetails.Length > 0)
 			{
-				drs["MFT_NO"] = senddr[0]["BLNO"];
-				drs["MFT_NO1"] = senddr[0]["BLNO1"];
-				drs["L_TRADER"] = senddr[0]["LOCAL_T"];
+				drs["MFT_NO"] = drDetails[0]["BLNO"];
+				drs["MFT_NO1"] = drDetails[0]["BLNO1"];
+				drs["L_TRADER"] = drDetails[0]["LOCAL_T"];
 			}
-			if(sendCons.Length > 0)
+			if(drNames.Length > 0)
 			{
-				drs["NAME"] = sendCons[0]["NAME"];
+				drs["NAME"] = drNames[0]["NAME"];
 			}
 				
 		}
 		private void FormK9DutyRecord()
 		{
-			DataRow drs;
 			foreach (DataRow dr in this.CDSDataset.Tables[this.CDS_K9DutyTable].Rows)
 			{
-				drs = dr;
-				this.MergeK9RowValue(drs);
+				this.MergeK9RowValue(dr);
 			}
 		}
 		private void MergeK9RowValue(System.Data.DataRow drs)
@@ -997,18 +989,18 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 
 			condition = " Job_no ='"+EscapeQuote(Job_No)+"'";
 
-			System.Data.DataRow[] senddr;
-			System.Data.DataRow[] sendCons;
-			senddr = this.CDSDataset.Tables["K9DTLS"].Select(condition);
-			sendCons = this.CDSDataset.Tables["K9Name"].Select(condition);
+			System.Data.DataRow[] drDetails;
+			System.Data.DataRow[] drNames;
+			drDetails = this.CDSDataset.Tables["K9DTLS"].Select(condition);
+			drNames = this.CDSDataset.Tables["K9Name"].Select(condition);
 			
-			if(senddr.Length > 0)
+			if(drDetails.Length > 0)
 			{
-				drs["L_TRADER"] = senddr[0]["LOCAL_T"];
+				drs["L_TRADER"] = drDetails[0]["LOCAL_T"];
 			}
-			if(sendCons.Length > 0)
+			if(drNames.Length > 0)
 			{
-				drs["NAME"] = sendCons[0]["NAME"];
+				drs["NAME"] = drNames[0]["NAME"];
 			}
 
 		}
