@@ -391,8 +391,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			// This fills EFTDataset, which GetFieldName_CDSPath reads on the next lines, so it
 			// must run first.
 			LoadCDSPathRecord();
-			string strw = "Appl_Key ='" + GlobalParameter.ApplID + "'";
-			CDS_FieldName = CDS_Module.GetFieldName_CDSPath(ref EFTDataset, strw);
+			string Condition = "Appl_Key ='" + GlobalParameter.ApplID + "'";
+			CDS_FieldName = CDS_Module.GetFieldName_CDSPath(ref EFTDataset, Condition);
 			switch(CDS_FieldName.CDS_Type)
 			{
 				case "3":
@@ -489,8 +489,8 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			if(EFTDataset.Tables.Contains("dsRegister"))
 			{
 				// The SELECT column is Boolean, and the filter compares it with the string 'True'.
-				DataRow[] Rowdr = EFTDataset.Tables["dsRegister"].Select("SELECT = 'True'");
-				if(Rowdr.Length == 0)
+				DataRow[] drs = EFTDataset.Tables["dsRegister"].Select("SELECT = 'True'");
+				if(drs.Length == 0)
 				{
 					System.Windows.Forms.MessageBox.Show("Please select at least one record.", "Select Record");
 				}
@@ -498,15 +498,12 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 				{
 					// The loop walks a fixed array rather than the table's Rows, so deleting a row
 					// inside the loop does not disturb the iteration.
-					DataRow[] drs = EFTDataset.Tables["dsRegister"].Select("SELECT = 'True'");
-					DataRow drss;
 					for(int i=0; i<drs.Length; i++)
 					{
-						drss = drs[i];
-						AssignValue(drss);
+						AssignValue(drs[i]);
 						// Delete removes rows that were added and never accepted at once. Other
 						// rows are only marked Deleted until AcceptChanges.
-						drss.Delete();
+						drs[i].Delete();
 					}
 				}
 			}
@@ -528,25 +525,25 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 		}
 		private void MergeRowValue(DataRow drs)
 		{
-			string strj = "";
-			string strw = "";
-			strj = drs["Job_No"].ToString();
+			string Job_No = "";
+			string condition = "";
+			Job_No = drs["Job_No"].ToString();
 			// Single quotes in the job number are doubled so that DataTable.Select still parses
 			// the filter when a job number contains an apostrophe.
-			strw = " Job_no ='" + strj.Replace("'", "''") + "'";
-			DataRow[] dri=CDSDataset.Tables["K1DTLS"].Select(strw);
-			DataRow[] drj=CDSDataset.Tables["K1STATUS10"].Select(strw);
+			condition = " Job_no ='" + Job_No.Replace("'", "''") + "'";
+			DataRow[] drDetails=CDSDataset.Tables["K1DTLS"].Select(condition);
+			DataRow[] drStatus=CDSDataset.Tables["K1STATUS10"].Select(condition);
 
 			// Only the first matching row is used. A job with no row in K1DTLS or K1STATUS10 keeps
 			// its placeholder space.
-			if(dri.Length > 0)
+			if(drDetails.Length > 0)
 			{
-				drs["MFT_NO"] = dri[0]["mft_NO"];
-				drs["MFT_NO1"] = dri[0]["MFT_no1"];
+				drs["MFT_NO"] = drDetails[0]["mft_NO"];
+				drs["MFT_NO1"] = drDetails[0]["MFT_no1"];
 			}
-			if(drj.Length > 0)
+			if(drStatus.Length > 0)
 			{
-				drs["STATUS_CODE"] = drj[0]["RES_CODE"];
+				drs["STATUS_CODE"] = drStatus[0]["RES_CODE"];
 			}	
 		}
 		private void AssignValue(DataRow drs)
