@@ -157,7 +157,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 		/// Looks up the consignee name: main sub-job '00', category '2', for this branch, job and
 		/// type. Returns "" when nothing is found.
 		/// </summary>
-		public string GetConsigneeNam (string sJobNo , string sDeclType, ref DataSet ds)
+		public string GetConsigneeName (string sJobNo , string sDeclType, ref DataSet ds)
 		{
 			string ConsigneeName = "";
 			
@@ -167,7 +167,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
 			return ConsigneeName;
 			
 		}
-		public bool CheckTableExits(string TableName)
+		public bool CheckTableExists(string TableName)
 		{
 			bool bResult = false;
 
@@ -189,7 +189,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                         switch (DeclType)
                         {
                             case ("CD1"):
-                                if (CheckTableExits(RENLEDEX.DutyUpload.Response.TableName1)) bResult = true;
+                                if (CheckTableExists(RENLEDEX.DutyUpload.Response.TableName1)) bResult = true;
                                 else
                                 {
                                     MessageBox.Show(RENLEDEX.DutyUpload.Response.TableName1 + " not exists.", "Checking Table");
@@ -197,7 +197,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                                 }
                                 break;
                             case ("CD2"):
-                                if (CheckTableExits(RENLEDEX.DutyUpload.Response.TableName2)) bResult = true;
+                                if (CheckTableExists(RENLEDEX.DutyUpload.Response.TableName2)) bResult = true;
                                 else
                                 {
                                     MessageBox.Show(RENLEDEX.DutyUpload.Response.TableName2 + " not exists.", "Checking Table");
@@ -205,7 +205,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                                 }
                                 break;
                             case ("CD9"):
-                                if (CheckTableExits(RENLEDEX.DutyUpload.Response.TableName3)) bResult = true;
+                                if (CheckTableExists(RENLEDEX.DutyUpload.Response.TableName3)) bResult = true;
                                 else
                                 {
                                     MessageBox.Show(RENLEDEX.DutyUpload.Response.TableName3 + " not exists.", "Checking Table");
@@ -220,7 +220,7 @@ namespace SolvoRio.RENLEDEX.DutyUpload
                         }
                         break;
 					case("CESMK"):
-                        if (CheckTableExits(RENLEDEX.DutyUpload.Response.TableName)) bResult = true;
+                        if (CheckTableExists(RENLEDEX.DutyUpload.Response.TableName)) bResult = true;
 						else
 						{
                             MessageBox.Show(RENLEDEX.DutyUpload.Response.TableName + " not exists.", "Checking Table");
@@ -247,11 +247,11 @@ namespace SolvoRio.RENLEDEX.DutyUpload
         private bool CheckAllType(string Table1, string Table2, string Table3)
         {
             bool bResult = false;
-            if (CheckTableExits(Table1))
+            if (CheckTableExists(Table1))
             {
-                if (CheckTableExits(Table2))
+                if (CheckTableExists(Table2))
                 {
-                    if (CheckTableExits(Table3))
+                    if (CheckTableExists(Table3))
                         bResult = true;
                     else
                         MessageBox.Show(Table3 + " not exists.", "Checking Table");
